@@ -142,7 +142,7 @@ public class Jsonstring : MonoBehaviour
     }
     public void NoBtn()
     {
-  
+        exitpanel.SetActive(false);
     }
     public void YesBtn()
     {
