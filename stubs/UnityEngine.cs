@@ -149,7 +149,7 @@ public class WWWForm : Dictionary<string, string>
     public void AddField(string fieldName, string value) => this[fieldName] = value;
 }
 
-// Does the real request (through http_proxy where it is set) when made; text is empty where the answer is an error.
+// Does the real request (through http_proxy where it is set) when made; text is empty where it failed.
 public class WWW
 {
     static HttpClient client = new();
@@ -158,8 +158,12 @@ public class WWW
 
     public WWW(string url, WWWForm form = null)
     {
-        var response = (form == null ? client.GetAsync(url) : client.PostAsync(url, new FormUrlEncodedContent(form))).Result;
-        if (response.IsSuccessStatusCode) bytes = response.Content.ReadAsByteArrayAsync().Result;
+        try
+        {
+            var response = (form == null ? client.GetAsync(url) : client.PostAsync(url, new FormUrlEncodedContent(form))).Result;
+            if (response.IsSuccessStatusCode) bytes = response.Content.ReadAsByteArrayAsync().Result;
+        }
+        catch (AggregateException) { }
     }
 
     // A PNG holds its width and height at bytes 16 to 23.
