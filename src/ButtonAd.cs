@@ -44,6 +44,7 @@ public class ButtonAd : MonoBehaviour
         if (interstitial.IsLoaded())
         {
             interstitial.Show();
+            RequestInterstitial();
             Debug.Log("SHOW AD XXX");
 
         }

@@ -44,6 +44,7 @@ public class ButtonAd1 : MonoBehaviour
         if (interstitial.IsLoaded())
         {
             interstitial.Show();
+            RequestInterstitial();
             Debug.Log("SHOW AD XXX");
 
         }

@@ -34,7 +34,7 @@ public class Jsonstring : MonoBehaviour
         yield return www;
         jsonmy = www.text.ToString();
 
-        if (jsonmy != null)
+        if (jsonmy != "")
         {
             items = JsonMapper.ToObject(jsonmy);
 

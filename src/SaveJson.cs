@@ -24,7 +24,7 @@ public class SaveJson : MonoBehaviour
             jsonmy = www.text.ToString();
             Debug.Log(jsonmy);
             Debug.Log("Count++");
-            PlayerPrefs.SetString("instaled1", "true");
+            if (jsonmy != "") PlayerPrefs.SetString("instaled1", "true");
         }
     }
 

@@ -12,7 +12,7 @@ namespace GoogleMobileAds.Api
         bool loaded;
         public void LoadAd(AdRequest request) { loaded = true; Console.WriteLine("AdMob loaded " + adUnitId); }
         public bool IsLoaded() => loaded;
-        public void Show() => Console.WriteLine("AdMob shown " + adUnitId);
+        public void Show() { loaded = false; Console.WriteLine("AdMob shown " + adUnitId); }
     }
 }
 

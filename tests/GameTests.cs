@@ -14,7 +14,7 @@ public class GameTests
         socket.Start();
         var port = ((IPEndPoint)socket.LocalEndpoint).Port;
         socket.Stop();
-        PromoService.Start(port, Path.Combine(AppContext.BaseDirectory, "apps.json"));
+        PromoService.Start(port);
         HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
     }
 
@@ -29,8 +29,8 @@ public class GameTests
     [Fact]
     public void AdButtonsTakeTurnsAndKeepTheCount()
     {
-        var output = Play("ButtonAd TaskOnClick", "ButtonAd TaskOnClick", "ButtonAd1 TaskOnClick") + Play("ButtonAd1 TaskOnClick");
-        Assert.Equal("AdMob 1 StartApp 2 AdMob 3 StartApp 4", string.Join(" ", output.Split('\n').Where(line => line.Contains("shown") || int.TryParse(line, out _)).Select(line => line.Split(' ')[0])));
+        var output = Play("ButtonAd TaskOnClick", "ButtonAd TaskOnClick", "ButtonAd TaskOnClick", "ButtonAd1 TaskOnClick", "ButtonAd1 TaskOnClick") + Play("ButtonAd1 TaskOnClick");
+        Assert.Equal("AdMob 1 StartApp 2 AdMob 3 AdMob 4 AdMob 5 StartApp 6", string.Join(" ", output.Split('\n').Where(line => line.Contains("shown") || int.TryParse(line, out _)).Select(line => line.Split(' ')[0])));
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for the studio's promo service, an HTTP server: PromoService PORT [DATA_FILE].
+// Stand-in for the studio's promo service, an HTTP server: PromoService PORT.
 // The game reaches it through http_proxy=http://127.0.0.1:PORT, whatever host its URLs name.
 using System.Net;
 using System.Text;
@@ -10,12 +10,12 @@ public static class PromoService
 
     public static void Main(string[] args)
     {
-        Start(int.Parse(args[0]), args.Length > 1 ? args[1] : Path.Combine(AppContext.BaseDirectory, "apps.json"));
+        Start(int.Parse(args[0]));
         Thread.Sleep(-1);
     }
 
     // Answers the promo list, one more download of a package, or a file of its folder (the icons).
-    public static void Start(int port, string dataFile)
+    public static void Start(int port)
     {
         var listener = new HttpListener();
         listener.Prefixes.Add($"http://+:{port}/");
@@ -29,7 +29,7 @@ public static class PromoService
                 var package = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd())["packagename"];
                 var file = AppContext.BaseDirectory + Path.GetFileName(path);
                 var body = new byte[0];
-                if (path == "/prank_adservice/getalladsnew.php") body = File.ReadAllBytes(dataFile);
+                if (path == "/prank_adservice/getalladsnew.php") body = File.ReadAllBytes(AppContext.BaseDirectory + "apps.json");
                 else if (path == "/prank_adservice/updatedownloadcount.php")
                     body = Encoding.UTF8.GetBytes($"{{\"packagename\":\"{package}\",\"count\":{downloads[package] = downloads.GetValueOrDefault(package) + 1}}}");
                 else if (File.Exists(file)) body = File.ReadAllBytes(file);
