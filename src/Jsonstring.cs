@@ -32,7 +32,7 @@ public class Jsonstring : MonoBehaviour
         wwwForm.AddField("packagename", "com.ss.uphillracingbikeclimb");
         WWW www = new WWW(url, wwwForm);
         yield return www;
-        jsonmy = www.text.ToString();
+        jsonmy = www.text;
 
         if (jsonmy != "")
         {

@@ -21,7 +21,7 @@ public class SaveJson : MonoBehaviour
             wwwForm.AddField("packagename", "com.ss.uphillracingbikeclimb");
             WWW www = new WWW(url, wwwForm);
             yield return www;
-            jsonmy = www.text.ToString();
+            jsonmy = www.text;
             Debug.Log(jsonmy);
             Debug.Log("Count++");
             if (jsonmy != "") PlayerPrefs.SetString("instaled1", "true");
