@@ -46,7 +46,7 @@ public class Jsonstring : MonoBehaviour
             {
                 if (mainContainer.transform.GetChild(0).transform.childCount <= i)
                 {
-                    GameObject hotspot = Instantiate(mainContainer.transform.GetChild(0).transform.GetChild(i - 1).gameObject) as GameObject;
+                    GameObject hotspot = Instantiate(mainContainer.transform.GetChild(0).transform.GetChild(i - 1).gameObject);
                     hotspot.name = "" + i;
                     hotspot.transform.SetParent(mainContainer.transform.GetChild(0).transform);
 
