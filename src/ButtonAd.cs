@@ -8,7 +8,7 @@ public class ButtonAd : MonoBehaviour
     private int i;
     private void Start()
     {
-        i = (PlayerPrefs.GetInt("a"));
+        i = PlayerPrefs.GetInt("a");
         StartApp.StartAppWrapper.init();
         RequestInterstitial();
         StartApp.StartAppWrapper.loadAd();
@@ -19,7 +19,7 @@ public class ButtonAd : MonoBehaviour
         if (i % 2 == 0)
         {
             AdmobinterAd();
-            PlayerPrefs.SetInt("a", (PlayerPrefs.GetInt("a") + 1));
+            PlayerPrefs.SetInt("a", PlayerPrefs.GetInt("a") + 1);
             i = PlayerPrefs.GetInt("a");
             Debug.Log(i);
         }
@@ -27,7 +27,7 @@ public class ButtonAd : MonoBehaviour
         {
             FBad();
             i++;
-            PlayerPrefs.SetInt("a", (PlayerPrefs.GetInt("a") + 1));
+            PlayerPrefs.SetInt("a", PlayerPrefs.GetInt("a") + 1);
             i = PlayerPrefs.GetInt("a");
             Debug.Log(i);
         }
